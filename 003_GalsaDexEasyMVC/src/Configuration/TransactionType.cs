@@ -1,0 +1,10 @@
+using System.Configuration;
+
+
+namespace GalsaDex.EasyMVC.Configuration
+{
+    public enum TransactionType
+    { 
+        NewTransaction
+    }
+}

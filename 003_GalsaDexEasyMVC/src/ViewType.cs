@@ -1,0 +1,12 @@
+using System.Web;
+using GalsaDex.EasyMVC.Configuration;
+
+
+namespace GalsaDex.EasyMVC
+{
+    public enum ViewType
+    {
+        Render,
+        Redirect
+    }
+}

@@ -1,0 +1,12 @@
+namespace SimpleMVC.Persistence
+{
+	/// <summary>
+	/// Direction for a sort column; GenericDao treats None the same as Descending.
+	/// </summary>
+	public enum SortDirection
+	{
+		None,
+		Ascending,
+		Descending
+	}
+}
