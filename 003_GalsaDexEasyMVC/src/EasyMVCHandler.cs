@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Web.UI;
 using System.Xml;
@@ -148,6 +149,9 @@ namespace GalsaDex.EasyMVC
 
         private void LoadSettings(HttpContext context)
         {
+            // Set up logging from the web.config log4net section
+            XmlConfigurator.Configure();
+
             // Set the settings for the handler from the web.config easyMVC section
             _logger.Debug("Loading EasyMVC settings...");
             _settings = (EasyMVCConfigurationHandler)ConfigurationManager.GetSection("easyMVC");
@@ -390,7 +394,15 @@ namespace GalsaDex.EasyMVC
                     }
 
                     _logger.DebugFormat("Calling action method '{0}' in controller: {1}", command.ActionName, controller.GetType().ToString());
-                    methodInfo.Invoke(controller, inputs.ToArray());
+                    try
+                    {
+                        methodInfo.Invoke(controller, inputs.ToArray());
+                    }
+                    catch (TargetInvocationException tex)
+                    {
+                        // Pass on what the action threw (such as an ActionException), not the reflection wrapper
+                        ExceptionDispatchInfo.Capture(tex.InnerException).Throw();
+                    }
                 }
                 else
                 {

@@ -35,6 +35,8 @@ namespace GalsaDex.EasyMVC.Persistence
         public void Rollback(ITransaction transaction)
         {
             transaction.Rollback();
+            // Drop the changes the session still holds, so closing the session does not flush them
+            _sessionManager.ActiveSession.Clear();
         }
 
         public List<ITransaction> Transactions

@@ -1,5 +1,3 @@
-using NHibernate.Expression;
-
 namespace GalsaDex.MVC.Persistence
 {
     /// <summary>

@@ -2,13 +2,13 @@ using System.Configuration;
 using System.Xml;
 using System.Web;
 
-namespace GalsaDex.MVC.Configuration
+namespace GalsaDex.EasyMVC.Configuration
 {
     /// <summary>
     /// Framework settings section. Each property reads its attribute by name, so the attribute
     /// names in the config file must match these strings.
     /// </summary>
-    public class MVCConfigurationHandler : ConfigurationSection
+    public class EasyMVCConfigurationHandler : ConfigurationSection
     {
         private string _mappingFilePath;
         #region Member Variables
@@ -17,13 +17,13 @@ namespace GalsaDex.MVC.Configuration
 		
         #region Constructors
 		
-        public MVCConfigurationHandler() { }
+        public EasyMVCConfigurationHandler() { }
 
         /// <summary>
         /// Sets the settings in code rather than from the config file. The collections are not set
         /// here.
         /// </summary>
-        public MVCConfigurationHandler(string mappingFile, string controllerPattern, string viewWithActionPattern, string viewWithNoActionPattern, string defaultController)
+        public EasyMVCConfigurationHandler(string mappingFile, string controllerPattern, string viewWithActionPattern, string viewWithNoActionPattern, string defaultController)
         {
             MappingFile = mappingFile;
             ControllerPattern = controllerPattern;
@@ -54,21 +54,21 @@ namespace GalsaDex.MVC.Configuration
         /// The bracketed tokens are placeholders. With this default, controller Home and action
         /// List give UI/views/Home/List.aspx.
         /// </summary>
-        [ConfigurationProperty("viewWithActionPattern", DefaultValue = "UI/views/[CONTROLLERNAME]/[ACTIONNAME].aspx", IsRequired = true)]
+        [ConfigurationProperty("viewWithActionPattern", DefaultValue = "UI/views/[ControllerName]/[ActionName].aspx", IsRequired = true)]
         public string ViewWithActionPattern
         {
             get { return this["viewWithActionPattern"].ToString(); }
             set { this["viewWithActionPattern"] = value; }
         }
 
-        [ConfigurationProperty("viewWithNoActionPattern", DefaultValue = "UI/views/[CONTROLLERNAME].aspx", IsRequired = true)]
+        [ConfigurationProperty("viewWithNoActionPattern", DefaultValue = "UI/views/[ControllerName].aspx", IsRequired = true)]
         public string ViewWithNoActionPattern
         {
             get { return this["viewWithNoActionPattern"].ToString(); }
             set { this["viewWithNoActionPattern"] = value; }
         }
 
-        [ConfigurationProperty("defaultController", DefaultValue = "GalsaDex.MVC.Controllers.BaseController", IsRequired = true)]
+        [ConfigurationProperty("defaultController", DefaultValue = "GalsaDex.EasyMVC.Controllers.BaseController", IsRequired = true)]
         public string DefaultController
         {
             get { return this["defaultController"].ToString(); }

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
-namespace SimpleMVC.Persistence
+namespace GalsaDex.EasyMVC.Persistence
 {
 	/// <summary>
 	/// Data access for one mapped type T; every query method reconnects a disconnected session and
 	/// disconnects it again afterwards only if it did the reconnecting.
 	/// </summary>
-	public class GenericDao<T>
+	public class GenericDao<T> where T : new()
 	{
 		private SessionManager _sessionManager = null;
 
@@ -25,7 +25,7 @@ namespace SimpleMVC.Persistence
 
 		public T Create()
 		{
-			return default(T);
+			return new T();
 		}
 
 		public T Load(Guid itemUid)

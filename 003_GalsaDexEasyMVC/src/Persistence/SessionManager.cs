@@ -1,11 +1,10 @@
 using NHibernate;
-using NHibernate.Expression;
 using log4net;
 using NHibernate.Cfg;
 using System.Web;
-using GalsaDex.MVC.Configuration;
+using GalsaDex.EasyMVC.Configuration;
 
-namespace GalsaDex.MVC.Persistence
+namespace GalsaDex.EasyMVC.Persistence
 {
     /// <summary>
     /// Keeps one session per web request in HttpContext.Items under "ActiveSession". Outside a
@@ -27,7 +26,7 @@ namespace GalsaDex.MVC.Persistence
         /// Builds the session factory once, adding the mappings from each configured entity
         /// assembly by name.
         /// </summary>
-        public SessionManager(MVCConfigurationHandler settings)
+        public SessionManager(EasyMVCConfigurationHandler settings)
         {
             NHibernate.Cfg.Configuration configuration = new NHibernate.Cfg.Configuration();
 

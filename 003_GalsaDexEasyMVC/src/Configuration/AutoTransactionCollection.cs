@@ -1,6 +1,6 @@
 using System.Configuration;
 
-namespace GalsaDex.MVC.Configuration
+namespace GalsaDex.EasyMVC.Configuration
 {
     /// <summary>
     /// Transactions are started automatically only for entries of this type.
