@@ -54,9 +54,9 @@ http {
 CONF
 nginx -c "$run/nginx.conf"
 
-# The first request compiles the views: wait for the home page
+# The first request compiles the views: wait for a page
 for i in $(seq 1 120); do
-    curl -sf -o /dev/null "http://127.0.0.1:$port/home.mvc" && break
+    curl -sf -o /dev/null "http://127.0.0.1:$port/about.mvc" && break
     sleep 1
 done
 echo "EasyMVC sample: http://127.0.0.1:$port/user.mvc"

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using GalsaDex.EasyMVC.Configuration;
 using GalsaDex.EasyMVC.Persistence;
 using GalsaDex.EasyMVCSample.Domain;
 using NHibernate;

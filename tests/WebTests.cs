@@ -98,11 +98,12 @@ namespace GalsaDex.EasyMVC.Tests
         [Fact]
         public void ControllerIsFoundInTheMappingFileElseTheDefaultControllerServes()
         {
-            List<User> users = UsersTagged(StoreUsers("Mapped"));
-            AssertRedirectsToList(Get("users-delete.mvc?userUids=" + users[0].UserUid));
-            Assert.Empty(UsersTagged(users[0].UserId));
+            StoreUsers("Counted");
+            int total = _persistenceManager.CreateDao<User>().ListAll().Count;
+            EndRequest();
+            Assert.Contains(total + " users", Body(Get("home.mvc")));
 
-            Assert.Contains("<h1>EasyMVC sample</h1>", Body(Get("home.mvc")));
+            Assert.Contains("<title>About</title>", Body(Get("about.mvc")));
         }
 
         [Fact]
