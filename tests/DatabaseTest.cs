@@ -54,6 +54,13 @@ namespace GalsaDex.EasyMVC.Tests
             return users;
         }
 
+        protected int UserCount()
+        {
+            int count = _persistenceManager.CreateDao<User>().ListAll().Count;
+            EndRequest();
+            return count;
+        }
+
         protected string StoreUsers(params string[] names)
         {
             string tag = Guid.NewGuid().ToString();

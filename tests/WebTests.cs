@@ -49,8 +49,7 @@ namespace GalsaDex.EasyMVC.Tests
         public void ControllerWithoutActionRendersItsDefaultViewWithTheModel()
         {
             StoreUsers("Listed");
-            int total = _persistenceManager.CreateDao<User>().ListAll().Count;
-            EndRequest();
+            int total = UserCount();
 
             Assert.Contains("Page 1, " + total + " users", Body(Get("user.mvc")));
         }
@@ -70,8 +69,7 @@ namespace GalsaDex.EasyMVC.Tests
             Assert.Contains("value=\"Zed\"", Body(Get("user-edit.mvc?userUid=" + saved[0].UserUid)));
 
             // The page number binds, and the view the action names is found in mvc.config
-            int total = _persistenceManager.CreateDao<User>().ListAll().Count;
-            EndRequest();
+            int total = UserCount();
             int lastPage = (total - 1) / 10;
             Assert.Contains("Page " + (lastPage + 1) + ", " + total + " users", Body(Get("user-page.mvc?page=" + lastPage)));
         }
@@ -99,8 +97,7 @@ namespace GalsaDex.EasyMVC.Tests
         public void ControllerIsFoundInTheMappingFileElseTheDefaultControllerServes()
         {
             StoreUsers("Counted");
-            int total = _persistenceManager.CreateDao<User>().ListAll().Count;
-            EndRequest();
+            int total = UserCount();
             Assert.Contains(total + " users", Body(Get("home.mvc")));
 
             Assert.Contains("<title>About</title>", Body(Get("about.mvc")));
