@@ -52,6 +52,9 @@ namespace GalsaDex.EasyMVC.Tests
             int total = UserCount();
 
             Assert.Contains("Page 1, " + total + " users", Body(Get("user.mvc")));
+
+            // An empty action name runs the default action, and no view is there for it
+            Assert.Equal(HttpStatusCode.NotFound, Get("user-.mvc").StatusCode);
         }
 
         [Fact]
@@ -59,7 +62,8 @@ namespace GalsaDex.EasyMVC.Tests
         {
             string tag = Guid.NewGuid().ToString();
             Dictionary<string, string> form = new Dictionary<string, string>();
-            form["userUid"] = Guid.Empty.ToString();
+            // An empty GUID field binds as Guid.Empty: a new user
+            form["userUid"] = "";
             form["name"] = "Zed";
             form["userId"] = tag;
             AssertRedirectsToList(Post("user-save.mvc", form));

@@ -15,7 +15,14 @@ namespace GalsaDex.EasyMVC
             for (int i = 0; i < values.Length; i++)
             {
                 if (elementType == typeof(Guid))
-                    array.SetValue(new Guid(values[i]), i);
+                {
+                    // A malformed value keeps the empty GUID, as a single GUID parameter does
+                    try
+                    {
+                        array.SetValue(new Guid(values[i]), i);
+                    }
+                    catch (FormatException) { }
+                }
                 else
                 {
                     // A value that does not convert keeps the element's default

@@ -46,7 +46,7 @@ namespace GalsaDex.EasyMVC
 
         private string CapitalizeString(string text)
         {
-            if (text != null)
+            if (!string.IsNullOrEmpty(text))
             {
                 string start = text.Substring(0, 1);
                 start = start.ToUpper();

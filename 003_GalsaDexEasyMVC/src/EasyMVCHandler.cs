@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
@@ -23,8 +24,8 @@ namespace GalsaDex.EasyMVC
     public class EasyMVCHandler : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         private static readonly ILog _logger = LogManager.GetLogger(typeof(EasyMVCHandler));
-        private EasyMVCConfigurationHandler _settings = null;
-        private Dictionary<string, Type> _controllerTypeCache = new Dictionary<string,Type>();
+        private volatile EasyMVCConfigurationHandler _settings = null;
+        private ConcurrentDictionary<string, Type> _controllerTypeCache = new ConcurrentDictionary<string,Type>();
 
         public bool IsReusable
         {
@@ -154,14 +155,17 @@ namespace GalsaDex.EasyMVC
 
             // Set the settings for the handler from the web.config easyMVC section
             _logger.Debug("Loading EasyMVC settings...");
-            _settings = (EasyMVCConfigurationHandler)ConfigurationManager.GetSection("easyMVC");
-            if (_settings != null)
+            EasyMVCConfigurationHandler settings = (EasyMVCConfigurationHandler)ConfigurationManager.GetSection("easyMVC");
+            if (settings != null)
             {
                 // Load the EasyMVC settings xml file
-                _settings.MappingFilePath = Path.Combine(context.Request.PhysicalApplicationPath, _settings.MappingFile);
+                settings.MappingFilePath = Path.Combine(context.Request.PhysicalApplicationPath, settings.MappingFile);
                 XmlDocument configXml = new XmlDocument();
-                configXml.Load(_settings.MappingFilePath);
-                _settings.ConfigXml = configXml;
+                configXml.Load(settings.MappingFilePath);
+                settings.ConfigXml = configXml;
+
+                // Publish the settings only once they are complete, as other requests may be reading them
+                _settings = settings;
                 _logger.Debug("Loaded settings successfully");
             }
             else
@@ -224,8 +228,8 @@ namespace GalsaDex.EasyMVC
                     controllerType = BuildManager.GetType(_settings.DefaultController, true, false);
                 }
 
-                // Add the controller class to the cache
-                _controllerTypeCache.Add(command.CommandText, controllerType);
+                // Add the controller class to the cache (a concurrent first request may have added it already)
+                _controllerTypeCache[command.CommandText] = controllerType;
             }
 
             // Create a new controller from the assembly
@@ -357,7 +361,14 @@ namespace GalsaDex.EasyMVC
                             if (guidValue == null)
                                 value = Guid.Empty;
                             else
-                                value = new Guid(guidValue);
+                            {
+                                // An empty or malformed value falls back to an empty GUID
+                                try
+                                {
+                                    value = new Guid(guidValue);
+                                }
+                                catch (FormatException) { value = Guid.Empty; }
+                            }
                         }
                         else
                         { 
