@@ -139,9 +139,7 @@ namespace GalsaDex.EasyMVC
 
         private string GetFullExceptionText(Exception ex)
         {
-            string text = "";
-
-            text = ex.Message;
+            string text = ex.Message;
             if (ex.InnerException != null)
                 text = text + "\r\n" + this.GetFullExceptionText(ex.InnerException);
 
@@ -373,13 +371,13 @@ namespace GalsaDex.EasyMVC
                         else
                         { 
                             // Otherwise it must be a POST or GET
-                            string guidValue = context.Request[parameter.Name];
+                            string requestValue = context.Request[parameter.Name];
                             if (parameter.ParameterType.IsArray)
                             {
                                 // We need to create a object array of the element type
-                                if (!string.IsNullOrEmpty(guidValue))
+                                if (!string.IsNullOrEmpty(requestValue))
                                 {
-                                    string[] values = guidValue.Split(',');
+                                    string[] values = requestValue.Split(',');
                                     value = ArrayConverter.ConvertStringArray(values, parameter.ParameterType);
                                 }
                             }
@@ -388,7 +386,7 @@ namespace GalsaDex.EasyMVC
                                 // Convert the request parameter to the same type as the input parameter
                                 try
                                 {
-                                    value = Convert.ChangeType(guidValue, parameter.ParameterType);
+                                    value = Convert.ChangeType(requestValue, parameter.ParameterType);
                                 }
                                 catch (Exception) { value = null; }
                             }

@@ -85,9 +85,7 @@ namespace GalsaDex.EasyMVC.Persistence
         {
             get
             {
-                ISession tempSession = SessionFactory.OpenSession();
-
-                return tempSession;
+                return SessionFactory.OpenSession();
             }
         }
         #endregion
